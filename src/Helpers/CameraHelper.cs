@@ -23,6 +23,11 @@ namespace NorlaTro.Helpers
 
         public Image ImageShow { get; set; }
 
+        /// <summary>
+        /// The photo last taken, or null when none was.
+        /// </summary>
+        public Plugin.Media.Abstractions.MediaFile File => file;
+
         public async Task Open()
         {
             try

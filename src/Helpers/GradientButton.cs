@@ -3,10 +3,13 @@ using Xamarin.Forms;
 namespace NorlaTro.Helpers
 {
     /// <summary>
-    /// Button subclass with no behaviour of its own, only a distinct type.
+    /// Button subclass carrying two gradient colours; nothing here reads them.
     /// </summary>
     public class GradientButton : Button
     {
+        public Color GradientStartColor { get; set; }
+        public Color GradientEndColor { get; set; }
+
         public GradientButton()
         {
         }

@@ -17,8 +17,8 @@ namespace NorlaTro.Views
             InitializeComponent();
             ProfileViewModel viewModel = new ProfileViewModel(user);
            
-            // All field bindings and both buttons' Command resolve against this view model; the
-            // buttons differ only by their "save" or "conditions" parameter.
+            // All field bindings and the buttons' SaveCommand and TermAndConditionCommand resolve
+            // against this view model.
             BindingContext = viewModel;
             #region binding focus
 

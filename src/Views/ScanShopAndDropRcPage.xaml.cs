@@ -1,4 +1,4 @@
-using NorlaTro.Resources;
+using NorlaTro.Helpers;
 using NorlaTro.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,5 +1,6 @@
 using System;
 using NorlaTro.Helpers;
+using NorlaTro.ViewModels;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -23,6 +24,11 @@ namespace NorlaTro.Views
             InitializeComponent();
         }
 
+        public TermAndConditionPage(BaseViewModel page) : this()
+        {
+            BindingContext = new TermAndConditionViewModel { Page = page };
+        }
+
         private void HttpService_OnCallback(object sender, EventArgs e)
         {
             // Bindings and navigation touch the UI, so this callback may arrive off the main
@@ -31,8 +37,8 @@ namespace NorlaTro.Views
             {
                 // Clearing the loading flag before pushing keeps the overlay from staying up over
                 // the next page.
-                IsLoading = false;
-                await Navigation.PushAsync(new MainPage());
+                ((BaseViewModel)BindingContext).IsLoading = false;
+                await Navigation.PushAsync(new HomePage());
             });
         }
 
