@@ -91,14 +91,23 @@ namespace NorlaTro.Tests
             Find<Entry>(page, e => e.Placeholder == placeholder).Text = text;
 
         /// <summary>Taps the button, or the label with a tap, that shows the text.</summary>
-        protected static void Tap(Page page, string text)
+        protected static void Tap(Page page, string text) =>
+            Tap(Find<View>(page, v => (v as Button)?.Text == text || (v as Label)?.Text == text));
+
+        protected static void Tap(View view)
         {
-            var element = Find<View>(page, v => (v as Button)?.Text == text || (v as Label)?.Text == text);
-            if (element is Button button)
+            if (view is Button button)
                 ((IButtonController)button).SendClicked();
             else
-                element.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(element);
+                view.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(view);
         }
+
+        /// <summary>The texts that a page, or a row of a list, shows.</summary>
+        protected static string[] Texts(Element element) =>
+            Phone.Elements(element).OfType<Label>().Select(l => l.Text).ToArray();
+
+        protected static ViewCell Row(ListView list, int index) =>
+            (ViewCell)((ITemplatedItemsView<Cell>)list).TemplatedItems[index];
 
         protected static void TapRow(ListView list, Func<object, bool> match)
         {
