@@ -243,7 +243,7 @@ namespace HrPortalServer
         {
             var shown = List("announcements").Where(a => Text(a, "isshow") == "Y");
             return Text(r, "action") == "L"
-                ? Array(shown.Where(a => Text(a, "objid") == Text(r, "objid")))
+                ? Array(shown.Where(a => (decimal)a["objid"] == (decimal)r["objid"]))
                 : Array(shown.Where(a => Contains(a, Text(r, "searchtext"), "an_title", "an_desc")).OrderBy(a => (decimal)a["seq"]));
         }
 

@@ -84,7 +84,7 @@ namespace NorlaTro.Tests
 
         protected static Task<T> Shows<T>() where T : Page => Until(() => Current as T, typeof(T).Name);
 
-        protected static T Find<T>(Page page, Func<T, bool> match) where T : Element =>
+        protected static T Find<T>(Element page, Func<T, bool> match) where T : Element =>
             Phone.Elements(page).OfType<T>().First(match);
 
         protected static void Type(Page page, string placeholder, string text) =>
@@ -141,6 +141,26 @@ namespace NorlaTro.Tests
         {
             await SignIn(username);
             return await Shows<Views.HomePage>();
+        }
+
+        /// <summary>Signs in and taps the tab with the title.</summary>
+        protected static async Task<T> Tab<T>(string title) where T : Page
+        {
+            await Home("somchai");
+            var tabs = Shell.Current.CurrentItem;
+            tabs.CurrentItem = tabs.Items.First(t => t.Title == title);
+            return await Shows<T>();
+        }
+
+        /// <summary>Taps the row that shows the item, and goes back from what it opened.</summary>
+        protected static async Task<T> Open<T>(ListView list, Func<object, bool> match) where T : Page
+        {
+            var page = Current;
+            TapRow(list, match);
+            var opened = await Shows<T>();
+            await opened.Navigation.PopAsync();
+            await Until(() => Current == page, "the list again");
+            return opened;
         }
     }
 }
