@@ -109,18 +109,27 @@ namespace NorlaTro.Tests
             Assert.All(Phone.Elements(page).OfType<Entry>(), e => Assert.Equal(string.Empty, e.Text));
         }
 
+        /// <summary>Taps the button with each field still empty in turn, then fills it.</summary>
+        async Task EachMissing(Page page, string button, params (string field, string value, string alert)[] steps)
+        {
+            foreach (var (field, value, alert) in steps)
+            {
+                Tap(page, button);
+                await Alert(alert);
+                Type(page, field, value);
+            }
+        }
+
         [Fact]
         public async Task EachFormSaysWhatIsMissingOrWrong()
         {
             var signIn = await Shows<Views.SignInPage>();
             Type(signIn, "Username", "");
-            Tap(signIn, "Sign In");
-            await Alert("Please Enter Username");
-            Type(signIn, "Username", "somchai");
             Type(signIn, "Password", "");
+            await EachMissing(signIn, "Sign In",
+                ("Username", "somchai", "Please Enter Username"),
+                ("Password", "wrong", "Please Enter Password"));
             Tap(signIn, "Sign In");
-            await Alert("Please Enter Password");
-            await SignIn("somchai", "wrong");
             await Alert("Username or password is incorrect");
             Assert.Same(signIn, Current);
 
@@ -128,21 +137,14 @@ namespace NorlaTro.Tests
             var signUp = await Shows<Views.SignUpPage>();
             Tap(signUp, "Request OTP");
             await Alert("Please Enter Mobile No");
-            foreach (var (field, value, alert) in new[]
-            {
+            await EachMissing(signUp, "Sign Up",
                 ("Username", "newbie", "Please Enter Username"),
                 ("Password", "secret", "Please Enter Password"),
                 ("Confirm Password", "other", "Please Enter ConfirmPassword"),
                 ("Confirm Password", "secret", "Password is not correct"),
                 ("Employee Code", "10003", "Please Enter Employee Code"),
                 ("ID Card / เลขที่บัตรประชาชน", "1100100000033", "Please Enter ID Card"),
-                ("OTP", "123456", "Please Enter OTP"),
-            })
-            {
-                Tap(signUp, "Sign Up");
-                await Alert(alert);
-                Type(signUp, field, value);
-            }
+                ("OTP", "123456", "Please Enter OTP"));
             Type(signUp, "Mobile No", "0810000003");
             Tap(signUp, "Sign Up");
             await Alert("OTP is incorrect");
@@ -151,31 +153,17 @@ namespace NorlaTro.Tests
             await Current.Navigation.PopAsync();
             Tap(await Shows<Views.SignInPage>(), "Forgot Password");
             var forgot = await Shows<Views.ForgotPasswordPage>();
-            foreach (var (field, value, alert) in new[]
-            {
+            await EachMissing(forgot, "Request OTP",
                 ("Employee Code", "10001", "Please Enter Employee Code"),
                 ("ID Card / เลขที่บัตรประชาชน", "1100100000011", "Please Enter ID Card"),
-                ("Mobile No", "0899999999", "Please Enter Mobile No"),
-            })
-            {
-                Tap(forgot, "Request OTP");
-                await Alert(alert);
-                Type(forgot, field, value);
-            }
+                ("Mobile No", "0899999999", "Please Enter Mobile No"));
             Tap(forgot, "Request OTP");
             await Alert("Employee not found");
             Assert.False(((VisualElement)Find<Button>(forgot, b => b.Text == "Submit").Parent).IsVisible);
-            foreach (var (field, value, alert) in new[]
-            {
+            await EachMissing(forgot, "Submit",
                 ("OTP", "123456", "Please Enter OTP"),
                 ("New Password", "secret", "Please Enter Password"),
-                ("Confirm New Password", "other", "Please Enter ConfirmPassword"),
-            })
-            {
-                Tap(forgot, "Submit");
-                await Alert(alert);
-                Type(forgot, field, value);
-            }
+                ("Confirm New Password", "other", "Please Enter ConfirmPassword"));
             Tap(forgot, "Submit");
             await Alert("Password is not correct");
         }
