@@ -116,7 +116,7 @@ namespace NorlaTro.Tests
         }
 
         [Fact]
-        public async Task HomeSaysWhenThereIsNoPaymentCodeOrCamera()
+        public async Task HomeSaysWhenThereIsNoPaymentCodeCameraOrFreeUsername()
         {
             var home = await Loaded(await Home("guest"), "มาลี ชั่วคราว");
 
@@ -125,6 +125,14 @@ namespace NorlaTro.Tests
             Tap(Find<Image>(home, i => true));
             await Alert(":( No camera available.");
             Assert.Same(home, Current);
+
+            Tap(home, "ข้อมูลส่วนตัว");
+            var profile = await Shows<Views.ProfilePage>();
+            Type(profile, "Username", "somchai");
+            Tap(profile, "Save");
+            await Alert("Username is already in use");
+            Assert.Same(profile, Current);
+            Assert.Equal("guest", await SecureStorage.GetAsync("username"));
         }
     }
 }
