@@ -80,7 +80,7 @@ namespace PhoneHost
             ((IShellContentController)shell.CurrentItem.CurrentItem.CurrentItem).GetOrCreateContent();
         }
 
-        /// <summary>The element and all that it holds, as a person would see them on screen.</summary>
+        /// <summary>The element and all that it holds, shown or hidden.</summary>
         public static IEnumerable<Element> Elements(Element element)
         {
             yield return element;
