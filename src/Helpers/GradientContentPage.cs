@@ -43,7 +43,7 @@ namespace NorlaTro.Helpers
                                 // The delay runs before GetData is called; GetData is not awaited,
                                 // so the flags clear once it returns.
                                 await System.Threading.Tasks.Task.Delay(800);
-                                vm.GetData();
+                                _ = vm.GetData();
                             }
                             finally
                             {

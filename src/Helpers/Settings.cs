@@ -10,10 +10,11 @@ namespace NorlaTro.Helpers
             set { Preferences.Set("username_settings", value); }
         }
 
+        /// <summary>Kept in the phone's secure storage, which returns at once, not in its preferences.</summary>
         public static string PasswordSettings
         {
-            get { return Preferences.Get("password_settings", string.Empty); }
-            set { Preferences.Set("password_settings", value); }
+            get { return SecureStorage.GetAsync("password_settings").Result ?? string.Empty; }
+            set { SecureStorage.SetAsync("password_settings", value).Wait(); }
         }
     }
 }

@@ -639,7 +639,8 @@ namespace NorlaTro.Services
                 var sendData = new Dictionary<string, object>
                 {
                     { "action", "S" },
-                    { "userid" , username == null ? string.Empty : username }
+                    { "userid" , username == null ? string.Empty : username },
+                    { "searchtext" , value == null ? string.Empty : value }
                 };
 
                 using (var content = new StringContent(JsonConvert.SerializeObject(sendData), Encoding.UTF8, "application/json"))

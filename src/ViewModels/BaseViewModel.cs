@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 
 namespace NorlaTro.ViewModels
 {
@@ -22,8 +23,9 @@ namespace NorlaTro.ViewModels
             }
         }
 
-        public virtual void GetData()
+        public virtual Task GetData()
         {
+            return Task.CompletedTask;
         }
 
         protected void OnPropertyChanged([CallerMemberName] string name = null)

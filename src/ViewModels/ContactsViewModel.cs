@@ -49,7 +49,11 @@ namespace NorlaTro.ViewModels
 						// Clearing the guard here is what lets GetData fetch again even though
 						// Items already holds rows.
 						FirstLoad = true;
-						GetData();
+						await GetData();
+					}
+					catch (Exception ex)
+					{
+						await Application.Current.MainPage.DisplayAlert("V Connect", ex.Message, "OK");
 					}
 					finally
 					{
@@ -69,7 +73,7 @@ namespace NorlaTro.ViewModels
 		/// A load runs on first use, after a refresh, or while the list is empty; otherwise
 		/// repeated calls keep the current list.
 		/// </summary>
-		public override async void GetData()
+		public override async System.Threading.Tasks.Task GetData()
 		{
 			if (FirstLoad || Items == null || Items.Count == 0)
 			{

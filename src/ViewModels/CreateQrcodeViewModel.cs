@@ -22,7 +22,7 @@ namespace NorlaTro.ViewModels
 			FirstLoad = true;
 		}
 
-		public override async void GetData()
+		public override async System.Threading.Tasks.Task GetData()
 		{
 			// An objid of zero is treated as a profile that has not been loaded yet.
 			if (FirstLoad || User == null || User.objid == 0)

@@ -47,7 +47,11 @@ namespace NorlaTro.ViewModels
 					{
 						IsRefreshing = true;
 						FirstLoad = true;
-						GetData();
+						await GetData();
+					}
+					catch (Exception ex)
+					{
+						await Application.Current.MainPage.DisplayAlert("V Connect", ex.Message, "OK");
 					}
 					finally
 					{
@@ -67,7 +71,7 @@ namespace NorlaTro.ViewModels
 		/// FirstLoad is never cleared here, so every call refetches, not only the first one or an
 		/// empty list.
 		/// </summary>
-		public override async void GetData()
+		public override async System.Threading.Tasks.Task GetData()
 		{
 			if (FirstLoad || Items == null || Items.Count == 0)
 			{

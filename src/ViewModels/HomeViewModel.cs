@@ -19,7 +19,7 @@ namespace NorlaTro.ViewModels
 	{
 		UserProfiles item;
 		HRSummary hrsummary;
-		public override async void GetData()
+		public override async System.Threading.Tasks.Task GetData()
 		{
 			var username = await SecureStorage.GetAsync("username");
 			Item = await SolriVel.GetUserProfiles(username);
@@ -120,9 +120,10 @@ namespace NorlaTro.ViewModels
 			{
 				IsLoading = true;
 				byte[] image;
+				using (Stream stream = file.GetStream())
 				using (MemoryStream ms = new MemoryStream())
 				{
-					file.GetStream().CopyTo(ms);
+					stream.CopyTo(ms);
 					image = ms.ToArray();
 				}
 

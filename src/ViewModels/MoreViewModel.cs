@@ -21,7 +21,7 @@ namespace NorlaTro.ViewModels
 			items = new ObservableCollection<NorlaTro.Models.Menu>();
 		}
 
-		public override async void GetData()
+		public override async System.Threading.Tasks.Task GetData()
 		{
 			Items = await SolriVel.GetMenu(await SecureStorage.GetAsync("username"));
 		}

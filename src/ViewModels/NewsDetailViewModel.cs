@@ -20,7 +20,7 @@ namespace NorlaTro.ViewModels
 			item = new Announce();
 		}
 
-		public override async void GetData()
+		public override async System.Threading.Tasks.Task GetData()
 		{
 			Item = await SolriVel.GetAnnounce(await SecureStorage.GetAsync("username")
 				, ObjectID);

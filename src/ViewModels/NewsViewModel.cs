@@ -47,7 +47,11 @@ namespace NorlaTro.ViewModels
 						// Resetting the guard forces GetData to reload even when items are already
 						// shown.
 						FirstLoad = true;
-						GetData();
+						await GetData();
+					}
+					catch (Exception ex)
+					{
+						await Application.Current.MainPage.DisplayAlert("V Connect", ex.Message, "OK");
 					}
 					finally
 					{
@@ -63,7 +67,7 @@ namespace NorlaTro.ViewModels
 			set { items = value; OnPropertyChanged("Items"); }
 		}
 
-		public override async void GetData()
+		public override async System.Threading.Tasks.Task GetData()
 		{
 			if (FirstLoad || Items == null || Items.Count == 0)
 			{

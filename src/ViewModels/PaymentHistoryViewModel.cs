@@ -29,7 +29,7 @@ namespace NorlaTro.ViewModels
 
 		}
 
-		public override async void GetData()
+		public override async System.Threading.Tasks.Task GetData()
 		{
 			if (FirstLoad || Items == null || Items.Count == 0)
 			{
@@ -64,7 +64,11 @@ namespace NorlaTro.ViewModels
 						// Resetting the guard forces a reload even when statements are already
 						// listed.
 						FirstLoad = true;
-						GetData();
+						await GetData();
+					}
+					catch (Exception ex)
+					{
+						await Application.Current.MainPage.DisplayAlert("V Connect", ex.Message, "OK");
 					}
 					finally
 					{

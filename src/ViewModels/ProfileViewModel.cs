@@ -21,10 +21,10 @@ namespace NorlaTro.ViewModels
 			set { item = value; OnPropertyChanged("Item"); }
 		}
 
-		public override async void GetData()
+		public override async System.Threading.Tasks.Task GetData()
 		{
 			// Base loading runs first, then the profile is reloaded over whatever was passed in.
-			base.GetData();
+			await base.GetData();
 			Item = await Helpers.Utils.LoadUserProfiles(Item);
 		}
 

@@ -50,13 +50,16 @@ namespace NorlaTro.ViewModels
 				{ Title = "Scan Qr Code" };
 
 				// The result event may fire off the UI thread, so the value is set and the scanner
-				// closed on the main thread.
+				// closed on the main thread; scanning stops at the first result, so it closes once.
 				scanPage.OnScanResult += (result) =>
+				{
+					scanPage.IsScanning = false;
 					Device.BeginInvokeOnMainThread(() =>
 					{
 						QrCode = result.Text;
 						Application.Current.MainPage.Navigation.PopAsync();
 					});
+				};
 
 
 				await Application.Current.MainPage.Navigation.PushAsync(scanPage);

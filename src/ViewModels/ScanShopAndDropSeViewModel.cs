@@ -54,7 +54,7 @@ namespace NorlaTro.ViewModels
 
                 myQRPage.OnScanResult += (result) =>
                 {
-     
+                    myQRPage.IsScanning = false;
                     Device.BeginInvokeOnMainThread(() =>
                     {
                         QrCode = result.Text;

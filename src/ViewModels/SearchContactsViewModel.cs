@@ -21,9 +21,9 @@ namespace NorlaTro.ViewModels
             this.FirstLoad = true;
         }
 
-        public override async void GetData()
+        public override async System.Threading.Tasks.Task GetData()
         {
-            base.GetData();
+            await base.GetData();
 
             if (FirstLoad || Branch == null || Branch.Count == 0)
             {

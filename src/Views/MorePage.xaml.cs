@@ -32,25 +32,32 @@ namespace NorlaTro.Views
             NorlaTro.Models.Menu item = e.Item as NorlaTro.Models.Menu;
             if (item != null)
             {
-                // Matched in any letter case; every other menutype is treated as a web link.
-                if (item.menutype.ToUpper() == "VIEW")
+                try
                 {
-                    // menuaction must be a bare, case-sensitive class name under
-                    // NorlaTro.Views.
-                    object newObject = GetInstance("NorlaTro.Views." + item.menuaction);
-                    Shell.Current.Navigation.PushAsync(newObject as Page);
-                    Shell.Current.FlyoutIsPresented = false;
-                }
-                else
-                {
-                    // A relative or malformed link makes the Uri constructor throw.
-                    var uri = new Uri(item.menuaction);
-                    var options = new Xamarin.Essentials.BrowserLaunchOptions
+                    // Matched in any letter case; every other menutype is treated as a web link.
+                    if (item.menutype.ToUpper() == "VIEW")
                     {
-                        LaunchMode = BrowserLaunchMode.SystemPreferred,
-                        TitleMode = BrowserTitleMode.Hide
-                    };
-                    Xamarin.Essentials.Browser.OpenAsync(uri, options);
+                        // menuaction must be a bare, case-sensitive class name under
+                        // NorlaTro.Views.
+                        object newObject = GetInstance("NorlaTro.Views." + item.menuaction);
+                        Shell.Current.Navigation.PushAsync(newObject as Page);
+                        Shell.Current.FlyoutIsPresented = false;
+                    }
+                    else
+                    {
+                        // A relative or malformed link makes the Uri constructor throw.
+                        var uri = new Uri(item.menuaction);
+                        var options = new Xamarin.Essentials.BrowserLaunchOptions
+                        {
+                            LaunchMode = BrowserLaunchMode.SystemPreferred,
+                            TitleMode = BrowserTitleMode.Hide
+                        };
+                        Xamarin.Essentials.Browser.OpenAsync(uri, options);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Application.Current.MainPage.DisplayAlert("V Connect", ex.Message, "OK");
                 }
             }
         }

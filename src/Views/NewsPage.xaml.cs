@@ -29,40 +29,47 @@ namespace NorlaTro.Views
             var announce = e.Item as Announce;
             if (announce == null) return;
 
-            // an_type is matched case-insensitively and an_action case-sensitively. Any type other
-            // than VIEWDETAIL or VIEW treats an_action as an absolute URI, and new Uri throws
-            // otherwise.
-            if (announce.an_type.ToUpper() == "VIEWDETAIL")
-            { 
-                Shell.Current.Navigation.PushAsync(new NewsDetailPage(announce.objid));
-                Shell.Current.FlyoutIsPresented = false;
-            }
-            else if (announce.an_type.ToUpper()=="VIEW" && announce.an_action== "HolidayOfYearPage")
+            try
             {
-                // This page takes the title as an argument, so it is checked before the generic
-                // VIEW branch.
-                Shell.Current.Navigation.PushAsync(new HolidayOfYearPage(announce.an_title));
-                Shell.Current.FlyoutIsPresented = false;
-            }
-            else if (announce.an_type.ToUpper() == "VIEW" )
-            {
-                // Without an assembly name, Type.GetType searches only this assembly and mscorlib.
-                // The page needs a public parameterless constructor and must derive from Page.
-                var AppPage = GetInstance("NorlaTro.Views." + announce.an_action);
-                Shell.Current.Navigation.PushAsync(AppPage as Xamarin.Forms.Page);
-                Shell.Current.FlyoutIsPresented = false;
-            }
-            else
-            {
-                // action URL
-                var uri = new Uri(announce.an_action);
-                BrowserLaunchOptions browserLaunchOptions = new BrowserLaunchOptions()
+                // an_type is matched case-insensitively and an_action case-sensitively. Any type other
+                // than VIEWDETAIL or VIEW treats an_action as an absolute URI, and new Uri throws
+                // otherwise.
+                if (announce.an_type.ToUpper() == "VIEWDETAIL")
+                { 
+                    Shell.Current.Navigation.PushAsync(new NewsDetailPage(announce.objid));
+                    Shell.Current.FlyoutIsPresented = false;
+                }
+                else if (announce.an_type.ToUpper()=="VIEW" && announce.an_action== "HolidayOfYearPage")
                 {
-                    LaunchMode = BrowserLaunchMode.SystemPreferred,
-                    TitleMode = BrowserTitleMode.Hide
-                };
+                    // This page takes the title as an argument, so it is checked before the generic
+                    // VIEW branch.
+                    Shell.Current.Navigation.PushAsync(new HolidayOfYearPage(announce.an_title));
+                    Shell.Current.FlyoutIsPresented = false;
+                }
+                else if (announce.an_type.ToUpper() == "VIEW" )
+                {
+                    // Without an assembly name, Type.GetType searches only this assembly and mscorlib.
+                    // The page needs a public parameterless constructor and must derive from Page.
+                    var AppPage = GetInstance("NorlaTro.Views." + announce.an_action);
+                    Shell.Current.Navigation.PushAsync(AppPage as Xamarin.Forms.Page);
+                    Shell.Current.FlyoutIsPresented = false;
+                }
+                else
+                {
+                    // action URL
+                    var uri = new Uri(announce.an_action);
+                    BrowserLaunchOptions browserLaunchOptions = new BrowserLaunchOptions()
+                    {
+                        LaunchMode = BrowserLaunchMode.SystemPreferred,
+                        TitleMode = BrowserTitleMode.Hide
+                    };
 
-                Browser.OpenAsync(uri, browserLaunchOptions);
+                    Browser.OpenAsync(uri, browserLaunchOptions);
+                }
+            }
+            catch (Exception ex)
+            {
+                Application.Current.MainPage.DisplayAlert("V Connect", ex.Message, "OK");
             }
 
 

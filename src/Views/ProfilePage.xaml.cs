@@ -26,7 +26,7 @@ namespace NorlaTro.Views
             // without a handler leave focus where it is.
             Entusername.Completed += (sender, e) =>
             {
-                Entnickname.Focus();
+                Entidcard.Focus();
             };
 
             // Focus passes to the Thai title picker, so Enter on the ID field moves into the

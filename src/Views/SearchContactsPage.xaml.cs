@@ -43,9 +43,9 @@ namespace NorlaTro.Views
                 }
                 await Shell.Current.Navigation.PushAsync(new ContactsPage(branchCode, vm.SearchText)).ConfigureAwait(true);
             }
-            catch
+            catch (System.Exception ex)
             {
-                // Failures end the search with no message to the user.
+                await Application.Current.MainPage.DisplayAlert("V Connect", ex.Message, "OK").ConfigureAwait(true);
                 return;
             }
             finally

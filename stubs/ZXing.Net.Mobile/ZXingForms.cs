@@ -1,7 +1,8 @@
 // Stand-in for ZXing.Net.Mobile and ZXing.Net.Mobile.Forms (not served here): the phone's barcode
-// scanner and QR view, on the served ZXing.Net. The scanner page, once it appears, reports the
-// code that the run holds up to the camera (PHONE_SCANNER_CODE); the image view encodes its value
-// with ZXing.Net into the matrix a renderer would draw.
+// scanner and QR view, on the served ZXing.Net. The scanner page scans from when it appears until
+// it disappears or IsScanning is cleared; the code that the run holds up to the camera
+// (PHONE_SCANNER_CODE) stays in view for three frames, and each frame decoded while scanning
+// reports it. The image view encodes its value with ZXing.Net into the matrix a renderer would draw.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -29,12 +30,25 @@ namespace ZXing.Net.Mobile.Forms
         {
         }
 
+        public bool IsScanning { get; set; }
+
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            IsScanning = true;
             var code = Environment.GetEnvironmentVariable("PHONE_SCANNER_CODE");
             if (!string.IsNullOrEmpty(code))
-                Task.Run(() => OnScanResult?.Invoke(new Result(code, null, null, BarcodeFormat.QR_CODE)));
+                Task.Run(() =>
+                {
+                    for (var frame = 0; frame < 3 && IsScanning; frame++)
+                        OnScanResult?.Invoke(new Result(code, null, null, BarcodeFormat.QR_CODE));
+                });
+        }
+
+        protected override void OnDisappearing()
+        {
+            IsScanning = false;
+            base.OnDisappearing();
         }
     }
 

@@ -14,15 +14,18 @@ namespace NorlaTro.Tests
         }
 
         [Fact]
-        public async Task SignInLandsOnTheHomeTabAndKeepsTheUsername()
+        public async Task SignInLandsOnTheHomeTabAndKeepsTheCredentials()
         {
             await Home("somchai");
 
             Assert.Equal("main", Shell.Current.CurrentItem.Route);
             Assert.Same(Shell.Current.CurrentItem.Items[1], Shell.Current.CurrentItem.CurrentItem);
             Assert.Equal("somchai", await SecureStorage.GetAsync("username"));
+            Assert.Equal("", Preferences.Get("password_settings", ""));
             Start();
-            Assert.Equal("somchai", Find<Entry>(await Shows<Views.SignInPage>(), e => e.Placeholder == "Username").Text);
+            var page = await Shows<Views.SignInPage>();
+            Assert.Equal("somchai", Find<Entry>(page, e => e.Placeholder == "Username").Text);
+            Assert.Equal("pass1234", Find<Entry>(page, e => e.Placeholder == "Password").Text);
         }
 
         [Fact]

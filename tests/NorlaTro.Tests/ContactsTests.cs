@@ -35,7 +35,9 @@ namespace NorlaTro.Tests
             Assert.Equal(new[] { "10005", "10006", "" }, found.Cast<UserProfiles>().Select(u => u.empcode));
             Assert.Equal(new[] { "ปรีชา ทองดี", "Cashier", "สาขาขอนแก่น", "02-000-0006" }, Texts(Row(list, 1).View));
             list.BeginRefresh();
-            await Until(() => list.ItemsSource != found && list.ItemsSource.Cast<object>().Count() == 3, "the reloaded colleagues");
+            await Until(() => !list.IsRefreshing, "the refresh's end");
+            Assert.NotSame(found, list.ItemsSource);
+            Assert.Equal(3, list.ItemsSource.Cast<object>().Count());
         }
 
         [Fact]

@@ -92,7 +92,8 @@ namespace NorlaTro.Tests
             Assert.Equal(Color.FromHex("#fe082d"), Phone.Elements(Row(list, 0).View).OfType<Label>().Last().TextColor);
 
             list.BeginRefresh();
-            await Until(() => list.ItemsSource != items, "the reloaded statements");
+            await Until(() => !list.IsRefreshing, "the refresh's end");
+            Assert.NotSame(items, list.ItemsSource);
             Assert.Equal(3, list.ItemsSource.Cast<VEmpStatement>().Count());
         }
 

@@ -20,13 +20,18 @@ namespace NorlaTro.Tests
             return await Until(() => Current.GetType().Name == page ? Current : null, page);
         }
 
-        /// <summary>Holds the code up to the camera and waits until the field shows it.</summary>
+        /// <summary>
+        /// Holds the code up to the camera and waits until the field shows it, and that the scanner
+        /// closed once: the page stays.
+        /// </summary>
         static async Task Scanned(Page page, Entry field, string code, Action scan)
         {
             Environment.SetEnvironmentVariable("PHONE_SCANNER_CODE", code);
             scan();
             await Until(() => field.Text == code && Current == page, $"{code} scanned");
             Environment.SetEnvironmentVariable("PHONE_SCANNER_CODE", null);
+            await Task.Delay(300);
+            Assert.Same(page, Current);
         }
 
         [Theory]
