@@ -34,9 +34,7 @@ namespace NorlaTro.Tests
 
             Assert.Equal(new[] { "10005", "10006", "" }, found.Cast<UserProfiles>().Select(u => u.empcode));
             Assert.Equal(new[] { "ปรีชา ทองดี", "Cashier", "สาขาขอนแก่น", "02-000-0006" }, Texts(Row(list, 1).View));
-            list.BeginRefresh();
-            await Until(() => !list.IsRefreshing, "the refresh's end");
-            Assert.NotSame(found, list.ItemsSource);
+            await Refresh(list);
             Assert.Equal(3, list.ItemsSource.Cast<object>().Count());
         }
 

@@ -85,15 +85,13 @@ namespace NorlaTro.Tests
 
             var page = await Shows<Views.PaymentHistoryPage>();
             var list = Find<ListView>(page, l => true);
-            var items = await Until(() => (list.ItemsSource as System.Collections.IList)?.Count == 3 ? list.ItemsSource : null, "three statements");
+            await Until(() => (list.ItemsSource as System.Collections.IList)?.Count == 3, "three statements");
             var voided = Row(list, 2).View;
             Assert.Equal(new[] { "สาขาเชียงใหม่", "50.00", "08/12/2026 18:10", "Void" }, Texts(voided));
             Assert.All(Phone.Elements(voided).OfType<Label>().Skip(1).Where(l => l.Text != "08/12/2026 18:10"), l => Assert.Equal(Color.FromHex("#2c3e50"), l.TextColor));
             Assert.Equal(Color.FromHex("#fe082d"), Phone.Elements(Row(list, 0).View).OfType<Label>().Last().TextColor);
 
-            list.BeginRefresh();
-            await Until(() => !list.IsRefreshing, "the refresh's end");
-            Assert.NotSame(items, list.ItemsSource);
+            await Refresh(list);
             Assert.Equal(3, list.ItemsSource.Cast<VEmpStatement>().Count());
         }
 

@@ -33,13 +33,10 @@ namespace NorlaTro.Tests
         public async Task NewsTabListsTheAnnouncementsAndReloads()
         {
             var list = await Listed(await Tab<Views.NewsPage>("News"), 5);
-            var items = list.ItemsSource;
 
             Assert.Equal(new[] { "ประกาศวันหยุดประจำปี", "02/01/2026" }, Texts(Row(list, 0).View));
             Assert.Equal(new[] { "pin.png", "announce.png" }, new[] { 0, 1 }.Select(i => ((FileImageSource)Find<Image>(Row(list, i).View, _ => true).Source).File));
-            list.BeginRefresh();
-            await Until(() => !list.IsRefreshing, "the refresh's end");
-            Assert.NotSame(items, list.ItemsSource);
+            await Refresh(list);
         }
 
         [Fact]

@@ -109,6 +109,15 @@ namespace NorlaTro.Tests
         protected static ViewCell Row(ListView list, int index) =>
             (ViewCell)((ITemplatedItemsView<Cell>)list).TemplatedItems[index];
 
+        /// <summary>Pulls the list to refresh: once it stops refreshing, it shows new rows.</summary>
+        protected static async Task Refresh(ListView list)
+        {
+            var shown = list.ItemsSource;
+            list.BeginRefresh();
+            await Until(() => !list.IsRefreshing, "the refresh's end");
+            Assert.NotSame(shown, list.ItemsSource);
+        }
+
         protected static void TapRow(ListView list, Func<object, bool> match)
         {
             var index = list.ItemsSource.Cast<object>().ToList().FindIndex(i => match(i));
