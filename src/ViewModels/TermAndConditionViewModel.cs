@@ -34,7 +34,7 @@ namespace NorlaTro.ViewModels
             set
             {
                 page = value;
-                IsVisible = value is ProfileViewModel? false : true;
+                IsVisible = !(value is ProfileViewModel);
             }
         }
 
@@ -59,9 +59,9 @@ namespace NorlaTro.ViewModels
             {
                 IsLoading = true;
 
-                if (Page != null && Page is SignUpPageViewModel)
+                if (Page is SignUpPageViewModel signUp)
                 {
-                    (Page as SignUpPageViewModel).IsAccept = true;
+                    signUp.IsAccept = true;
                     await Application.Current.MainPage.Navigation.PopAsync(false);
                 }
                 else
@@ -104,9 +104,9 @@ namespace NorlaTro.ViewModels
             {
                 IsLoading = true;
 
-                if (Page is SignUpPageViewModel)
+                if (Page is SignUpPageViewModel signUp)
                 {
-                    (Page as SignUpPageViewModel).IsAccept = false;
+                    signUp.IsAccept = false;
                 }
 
                 await Application.Current.MainPage.Navigation.PopAsync(false);

@@ -14,7 +14,7 @@ namespace NorlaTro.Views
             var viewModel = new TasksViewModel();
             // The loading overlay's IsLoading bindings resolve only against this view model as
             // context.
-            BindingContext = viewModel as TasksViewModel;
+            BindingContext = viewModel;
         }
     }
 }
