@@ -30,8 +30,7 @@ namespace NorlaTro.Helpers
             {
                 // SecureStorage returns null when the key is absent; only a thrown exception
                 // becomes an empty string.
-                string username = await SecureStorage.GetAsync("username");
-                return username;
+                return await SecureStorage.GetAsync("username");
             }
             catch
             {
@@ -44,8 +43,7 @@ namespace NorlaTro.Helpers
             try
             {
                 // Same pattern as GetUsername but reads the "usergroup" key.
-                string username = await SecureStorage.GetAsync("usergroup");
-                return username;
+                return await SecureStorage.GetAsync("usergroup");
             }
             catch
             {
