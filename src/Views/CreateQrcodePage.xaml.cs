@@ -16,9 +16,9 @@ namespace NorlaTro.Views
         {
             this.InitializeComponent();
 
-            var _viewModel = new CreateQrcodeViewModel();
-            BindingContext = _viewModel;
-            _viewModel.User = user;
+            var viewModel = new CreateQrcodeViewModel();
+            BindingContext = viewModel;
+            viewModel.User = user;
             Item = qrcode;
             Title = title;
 
